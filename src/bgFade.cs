@@ -1,0 +1,19 @@
+using UnityEngine;
+
+[System.Serializable]
+public class bgFade : MonoBehaviour
+{
+	public float colourCount;
+	
+	public void Start()
+	{
+		colourCount = 0;
+	}
+	
+	public void Update()
+	{
+		Color test = new Color(0, 0, 0, colourCount);
+		gameObject.GetComponent<Renderer>().material.color = test;
+		
+	}
+}
