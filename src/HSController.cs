@@ -57,6 +57,8 @@ public class HSController : MonoBehaviour
 	{
 		if(Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork || Application.internetReachability == NetworkReachability.ReachableViaLocalAreaNetwork)
 			isConnectedToInternet = true;
+		else
+			isConnectedToInternet = false;
 	}
 
 	public void GetName()

@@ -206,6 +206,8 @@ public class GameTests
 		Assert.DoesNotContain("Top 10 Players", screen);
 		screen = Do("online", "click iconScores");
 		Assert.Contains("[Player]\nTop 10 Players", screen);
+		screen = Do("offline", "click iconScores");
+		Assert.Contains("You aren't connected to the internet", screen);
 	}
 
 	[Fact]
