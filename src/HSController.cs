@@ -139,9 +139,6 @@ public class HSController : MonoBehaviour
 
 	public void OnGUI()
 	{
-		//boolean
-		bool bool1 = true;
-
 		//this changes the style sheet based on the pixel size of the device
 		//the smallest of the three is for low density screens like phones
 		if(Screen.width < 480)
@@ -159,14 +156,14 @@ public class HSController : MonoBehaviour
 		float beginHeight = (Screen.height*0.125f);
 		GUILayout.BeginArea(new Rect(beginWidth, beginHeight, areaWidth, areaHeight));
 
-		if(buttons.showingHighScores == bool1 && !HSController.isConnectedToInternet)
+		if(buttons.showingHighScores && !HSController.isConnectedToInternet)
 		{
 			GUI.Label(new Rect(0, Screen.height*0.13f, Screen.width*0.8f, Screen.height*0.1f), " ", "TopLabel");
 			GUI.Label(new Rect(0, Screen.height*0.2f, Screen.width*0.8f, Screen.height*0.6f), "You aren't connected to the internet...\n\nTurn on your connection then hit the highscore button again to view and submit highscores", "TextAreaLabel");
 		}
 
 		//at the end of the game, bring up the form to submit, or a please wait while submitting
-		if(buttons.showingHighScores == bool1 && !HSController.submitted && HSController.isConnectedToInternet == bool1)
+		if(buttons.showingHighScores && !HSController.submitted && HSController.isConnectedToInternet)
 		{
 			if(!submitting)
 			{
@@ -177,7 +174,7 @@ public class HSController : MonoBehaviour
 					StartCoroutine(postScore(formName, timer.localTopScore));
 					SetName();
 					submitting = true;
-					if(bool1 && GoogleAnalytics.instance)
+					if(GoogleAnalytics.instance)
 						GoogleAnalytics.instance.LogScreen("Highscores: Submit");
 				}
 			}else{
@@ -189,7 +186,7 @@ public class HSController : MonoBehaviour
 		}
 
 		//from the above state, show the highscores and rank
-		if(HSController.submitted == bool1)
+		if(HSController.submitted)
 		{
 			GUI.Label(new Rect(0, 20, Screen.width*0.8f, Screen.height*0.1f), scoreRanking, "TextAreaLabel");
 			GUI.Label(new Rect(0, Screen.height*0.13f, Screen.width*0.8f, Screen.height*0.1f), "Top 10 Players", "TopLabel");
