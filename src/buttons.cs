@@ -84,10 +84,9 @@ public class buttons : MonoBehaviour
 		if(timer.failed)
 		{	
 			alphaGUI += 0.005f;
-			float __temp1 = alphaGUI;
-			Color __temp2 = GUI.color;
-			__temp2.a = __temp1;
-			GUI.color = __temp2;
+			Color guiColour = GUI.color;
+			guiColour.a = alphaGUI;
+			GUI.color = guiColour;
 			
 			if(GUI.Button(new Rect(Screen.width*0.1f, Screen.height*0.78f, Screen.width*0.2f, Screen.width*0.2f), iconQuit, "label"))
 			{
@@ -109,7 +108,7 @@ public class buttons : MonoBehaviour
 				if(!showingHighScores)
 				{
 					showingHighScores = true;
-					((GUIText)((GameObject)GameObject.Find("GUI Final Score Text"))
+					((GUIText)GameObject.Find("GUI Final Score Text")
 						.GetComponent(typeof(GUIText))).text = " ";
 					if(GoogleAnalytics.instance)
 						GoogleAnalytics.instance.LogScreen("Highscores");
@@ -194,7 +193,7 @@ public class buttons : MonoBehaviour
 		countBoard.amount = 0;
 		countBoard.count = 0;
 		failBGFade.colourTime = 0;
-		((Renderer)((GameObject)GameObject.Find("BG Fail Plane")).GetComponent(typeof(Renderer))).material.color = new Color(0, 0, 0, 0);
+		((Renderer)GameObject.Find("BG Fail Plane").GetComponent(typeof(Renderer))).material.color = new Color(0, 0, 0, 0);
 		//if I'm saying the game is over, make sure revmob is hidden
 		if((revMob.revmob != null) && revMob.showAdverts)
 		{
