@@ -21,8 +21,7 @@ public class activeSelector : MonoBehaviour
 	{
 		if(!timer.failed)
 		{
-			GameObject[] gos = null;
-			gos = GameObject.FindGameObjectsWithTag("Slide");
+			GameObject[] gos = GameObject.FindGameObjectsWithTag("Slide");
 			float distance = Mathf.Infinity;
 			Vector3 position = transform.position;
 			foreach(GameObject go in gos)
@@ -37,12 +36,9 @@ public class activeSelector : MonoBehaviour
 			}
 			((touch)closest.GetComponent(typeof(touch))).isActiveSlide = true;
 			closest.transform.Rotate(90, -90, 90);
-			int z = 0;
-			{
-				Vector3 tempVar = closest.transform.position;
-				tempVar.z = z;
-				closest.transform.position = tempVar;
-			}
+			Vector3 closestPosition = closest.transform.position;
+			closestPosition.z = 0;
+			closest.transform.position = closestPosition;
 			return closest;
 		}
 		return null;
