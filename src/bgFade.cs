@@ -12,8 +12,7 @@ public class bgFade : MonoBehaviour
 	
 	public void Update()
 	{
-		Color test = new Color(0, 0, 0, colourCount);
-		gameObject.GetComponent<Renderer>().material.color = test;
+		gameObject.GetComponent<Renderer>().material.color = new Color(0, 0, 0, colourCount);
 		
 	}
 }
