@@ -9,7 +9,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-//each job played from scene 001_slidey as example/ builds it and takes typed commands
+//each part of the game played from scene 001_slidey as example/ builds it and takes typed commands
 public class GameTests
 {
 	StringWriter output = new StringWriter();
